@@ -671,8 +671,11 @@ public class Championship : MonoBehaviour
 
         // Separate unseeded Random instances created in the same tick can share a seed under Mono;
         // each list is shuffled on its own anyway.
-        var shuffledLessTeams = new System.Random().Shuffle(GetTeamsByLevelRange(0, _maxTeamLevel / 2));
-        var shuffledMoreTeams = new System.Random().Shuffle(GetTeamsByLevelRange(_maxTeamLevel / 2 + 1, _maxTeamLevel));
+        var shuffledLessTeams = GetTeamsByLevelRange(0, _maxTeamLevel / 2);
+        var shuffledMoreTeams = GetTeamsByLevelRange(_maxTeamLevel / 2 + 1, _maxTeamLevel);
+
+        new System.Random().Shuffle(shuffledLessTeams);
+        new System.Random().Shuffle(shuffledMoreTeams);
 
         for (var i = 0; i < _groupsCount; i++)
         {
@@ -880,10 +883,18 @@ public class Championship : MonoBehaviour
         {
             UIUtil.HighlightTarget(matchView, 0);
         }
+        else
+        {
+            UIUtil.UnHighlightTarget(matchView, 0);
+        }
 
         if (match.GuestTeam.ShortName == _userTeamModel.ShortName)
         {
             UIUtil.HighlightTarget(matchView, 1);
+        }
+        else
+        {
+            UIUtil.UnHighlightTarget(matchView, 1);
         }
     }
 

@@ -1,0 +1,6 @@
+public interface IHighlightable
+{
+    void Highlight(int index);
+
+    void UnHighlight(int index);
+}
