@@ -67,8 +67,14 @@ public class ChampionshipTests : IDisposable
         return DataManagingUtility<Championship.ChampionshipData>.LoadDataWithBinarryFormatter("/save.binary");
     }
 
+    private static Text FindText(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Text>().Single(v => v.name == name);
+    }
+
     /// <summary>
-    /// The stored result is the home team's, as the match scene stores it.
+    /// The stored result is the home team's, as the match scene stores it. Only the user's side of
+    /// the current match stays highlighted, whichever side the user played before.
     /// </summary>
     private static void Play(Championship championship, bool userWins)
     {
@@ -77,6 +83,11 @@ public class ChampionshipTests : IDisposable
         championship.SaveCurrentMatchResult((userIsHome == userWins) ? MatchResult.Win : MatchResult.Lose);
         championship.ContinueChampionship();
         championship.CheckForFinalMatch();
+
+        Assert.Equal(championship.CurrentMatch.HomeTeam == championship.UserTeamModel,
+            FindText("Championship._view._currentMatchView._homeTeamNameHolder").color.Equals(UIController.Instance.HighlightColor));
+        Assert.Equal(championship.CurrentMatch.GuestTeam == championship.UserTeamModel,
+            FindText("Championship._view._currentMatchView._guestTeamNameHolder").color.Equals(UIController.Instance.HighlightColor));
     }
 
     private static void PlayGroupStage(Championship championship, bool userWins)
@@ -114,15 +125,14 @@ public class ChampionshipTests : IDisposable
     {
         var championship = StartNew();
         var data = LoadSave();
-        var rows = Enumerable.Range(0, 4).Select(i => UnityEngine.Object.FindObjectsOfType<Text>()
-            .Single(v => v.name == "Championship._view._groupView._teamsInGroup[" + i + "]._nameHolder")).ToArray();
+        var rows = Enumerable.Range(0, 4).Select(i => FindText("Championship._view._groupView._teamsInGroup[" + i + "]._nameHolder")).ToArray();
 
         Assert.Equal(32, data.Groups.SelectMany(v => v.Teams).Distinct().Count());
         Assert.All(data.Groups, group => Assert.Equal(2, group.Teams.Count(v => v.Level <= 1)));
         Assert.All(data.Groups, group => Assert.Equal((group == data.UserTeamGroup) ? 0 : 6, group.Matches.Count(v => v.Result != MatchResult.None)));
         Assert.True(IsInMatch(data.UserTeam, data.CurrentMatch));
         Assert.Equal(1, championship.ChampionshipMarker);
-        Assert.Equal("Championship - World", UnityEngine.Object.FindObjectsOfType<Text>().Single(v => v.name == "Championship._view._titleHolder").text);
+        Assert.Equal("Championship - World", FindText("Championship._view._titleHolder").text);
         Assert.Single(rows, v => v.text == "BRAZIL");
         Assert.All(rows, v => Assert.Equal(v.text == "BRAZIL", v.color.Equals(UIController.Instance.HighlightColor)));
         Assert.Throws<InvalidOperationException>(() => championship.SelectUserTeam("XYZ"));
