@@ -104,13 +104,15 @@ public static class Program
         _texts = UnityEngine.Object.FindObjectsOfType<Text>().ToDictionary(v => v.name);
         _images = UnityEngine.Object.FindObjectsOfType<Image>().ToDictionary(v => v.name);
 
-        if (Read("Championship._view._titleHolder") == string.Empty)
+        var title = Read("Championship._view._titleHolder");
+
+        if (title == string.Empty)
         {
             Console.WriteLine("(no championship on the screen)");
             return;
         }
 
-        Console.WriteLine("== " + Read("Championship._view._titleHolder") + " ==");
+        Console.WriteLine("== " + title + " ==");
         Console.WriteLine("Current match: " + ReadMatch("Championship._view._currentMatchView.", false));
         Console.WriteLine("Group " + Read("Championship._view._groupView._groupLabel"));
 

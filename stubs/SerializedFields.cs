@@ -64,19 +64,21 @@ namespace UnityEngine
             foreach (var field in fields)
             {
                 var fieldPath = path + "." + field.Name;
-                var array = field.GetValue(target) as Array;
+                var value = field.GetValue(target);
+                var array = value as Array;
+                var elementType = field.FieldType.GetElementType();
 
-                if (field.GetValue(target) == null && IsFilled(field.FieldType))
+                if (value == null && IsFilled(field.FieldType))
                 {
                     field.SetValue(target, Create(field.FieldType, fieldPath, owner));
                 }
-                else if (array != null && IsFilled(field.FieldType.GetElementType()))
+                else if (array != null && IsFilled(elementType))
                 {
                     for (var i = 0; i < array.Length; i++)
                     {
                         if (array.GetValue(i) == null)
                         {
-                            array.SetValue(Create(array.GetType().GetElementType(), fieldPath + "[" + i + "]", owner), i);
+                            array.SetValue(Create(elementType, fieldPath + "[" + i + "]", owner), i);
                         }
                     }
                 }
