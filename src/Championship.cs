@@ -584,13 +584,14 @@ public class Championship : MonoBehaviour
     private void CheckForFinalMatchResult()
     {
         // Runs after the current stage's matches are settled. A non-None result in the last stage
-        // ends the run; the user wins as home with Win or as guest with Lose.
+        // ends the run; the user wins as home with Win or as guest with anything else, draws
+        // included, as in the earlier stages.
         if (_currentPlayOffStage >= _playOffStagesCount - 1 && _currentMatch.Result != MatchResult.None)
         {
             _isActive = false;
 
             if (((_currentMatch.HomeTeam == _userTeamModel) && (_currentMatch.Result == MatchResult.Win)) 
-                || ((_currentMatch.GuestTeam == _userTeamModel) && (_currentMatch.Result == MatchResult.Lose)))
+                || ((_currentMatch.GuestTeam == _userTeamModel) && (_currentMatch.Result != MatchResult.Win)))
             {
 
                 // The victory counter only goes up when the event has a listener.
@@ -689,7 +690,7 @@ public class Championship : MonoBehaviour
                 startIndex++;
             }
 
-            _groups[i] = new Group<TeamModel>(group);
+            _groups[i] = new Group<TeamModel>(group, i);
         }
     }
 

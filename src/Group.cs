@@ -13,12 +13,11 @@ public class Group<T> where T: TeamModel
 
     private readonly char[] _groupChars = new[] { 'A', 'B', 'C', 'D', 'E', 'F', 'G', 'H' };
 
-    public Group(T[] teams)
+    public Group(T[] teams, int index)
     {
         _teams = teams;
         _matches = GetGeneratedMatches();
-        // Each group gets a random letter on its own, so two groups can end up with the same one.
-        GroupChar = _groupChars[UnityEngine.Random.Range(0, _groupChars.Length)];
+        GroupChar = _groupChars[index];
     }
 
     public T[] Teams

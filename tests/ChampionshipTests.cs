@@ -128,6 +128,7 @@ public class ChampionshipTests : IDisposable
         var rows = Enumerable.Range(0, 4).Select(i => FindText("Championship._view._groupView._teamsInGroup[" + i + "]._nameHolder")).ToArray();
 
         Assert.Equal(32, data.Groups.SelectMany(v => v.Teams).Distinct().Count());
+        Assert.Equal("ABCDEFGH", string.Concat(data.Groups.Select(v => v.GroupChar)));
         Assert.All(data.Groups, group => Assert.Equal(2, group.Teams.Count(v => v.Level <= 1)));
         Assert.All(data.Groups, group => Assert.Equal((group == data.UserTeamGroup) ? 0 : 6, group.Matches.Count(v => v.Result != MatchResult.None)));
         Assert.True(IsInMatch(data.UserTeam, data.CurrentMatch));
@@ -233,6 +234,37 @@ public class ChampionshipTests : IDisposable
             Assert.Equal("BRAZIL", UIController.Instance.WonNameHolder.text);
             Assert.Equal("Icon_Brazil", UIController.Instance.WonIconHolder.sprite.name);
         }
+    }
+
+    /// <summary>
+    /// Draws send the guest through in every stage, the final included. New draws are made until
+    /// one puts the user on the guest side of the final.
+    /// </summary>
+    [Fact]
+    public void DrawInTheFinalGivesTheCupToTheGuestUser()
+    {
+        Championship championship;
+
+        do
+        {
+            championship = StartNew();
+            Play(championship, userWins: true);
+            Play(championship, userWins: false);
+            Play(championship, userWins: true);
+            championship.StartPlayOff();
+
+            while (championship.InPlayOff && championship.CurrentPlayOffStage < ChampionshipParameters.PlayOffStages - 1)
+            {
+                Play(championship, userWins: true);
+            }
+        }
+        while (!championship.InPlayOff || championship.CurrentMatch.GuestTeam != championship.UserTeamModel);
+
+        _events.Clear();
+        championship.SaveCurrentMatchResult(MatchResult.Draw);
+        championship.ContinueChampionship();
+
+        Assert.Equal(new[] { "OnPlayOffStageStarted", "OnUserWon" }, _events);
     }
 
     [Fact]

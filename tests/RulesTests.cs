@@ -29,7 +29,7 @@ public class RulesTests
     public void GroupPairsEveryTwoTeamsOnceAndSortsByPoints()
     {
         var teams = NewTeams(4);
-        var group = new Group<TeamModel>(teams);
+        var group = new Group<TeamModel>(teams, 0);
         teams[0].Points = 1;
         teams[2].Points = 7;
         teams[3].Points = 4;
