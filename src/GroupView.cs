@@ -130,11 +130,11 @@ public class GroupView : MonoBehaviour
         private void HighlightIcon(Image icon)
         {
             var defaultScale = icon.rectTransform.localScale;
-            var fontSizeRatio = UIController.Instance.HighlightIconScaleFactor;
+            var scaleFactor = UIController.Instance.HighlightIconScaleFactor;
 
             // Scales whatever the current scale is, while UnHighlightIcon resets to 1, so the row
             // only returns to normal if it started at scale 1.
-            icon.rectTransform.localScale = new Vector3(defaultScale.x * fontSizeRatio, defaultScale.y * fontSizeRatio);
+            icon.rectTransform.localScale = new Vector3(defaultScale.x * scaleFactor, defaultScale.y * scaleFactor);
         }
 
         private void UnHighlightIcon(Image icon)
