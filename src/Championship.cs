@@ -694,11 +694,11 @@ public class Championship : MonoBehaviour
         }
     }
 
-    private TeamModel[] GetTeamsByLevelRange(int startIndex, int endIndex)
+    private TeamModel[] GetTeamsByLevelRange(int startLevel, int endLevel)
     {
         var list = new List<TeamModel>();
 
-        for (var i = startIndex; i <= endIndex; i++)
+        for (var i = startLevel; i <= endLevel; i++)
         {
             list.AddRange(GetTeamsByLevel(i));
         }
