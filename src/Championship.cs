@@ -440,10 +440,8 @@ public class Championship : MonoBehaviour
 
     private Match<TeamModel>[] GetUnplayedUserTeamMatchesInGroup()
     {
-        var matches = _userTeamGroup.Matches.ToList().FindAll(v => ((v.Result == MatchResult.None) && (v.HomeTeam == _userTeamModel)) ||
+        return _userTeamGroup.Matches.ToList().FindAll(v => ((v.Result == MatchResult.None) && (v.HomeTeam == _userTeamModel)) ||
             ((v.Result == MatchResult.None) && (v.GuestTeam == _userTeamModel))).ToArray();
-
-        return matches;
     }
 
     private void SimulateUserMatch(MatchResult matchResult)
@@ -708,9 +706,7 @@ public class Championship : MonoBehaviour
 
     private TeamModel[] GetTeamsByLevel(int level)
     {
-        var teams = _allTeamModels.ToList().FindAll(v => v.Level == level).ToArray();
-
-        return teams;
+        return _allTeamModels.ToList().FindAll(v => v.Level == level).ToArray();
     }
 
     //Loading, saving and resetting tournament progress

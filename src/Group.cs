@@ -60,9 +60,8 @@ public class Group<T> where T: TeamModel
     public Group<T> GetSortedInstance()
     {
         // This is the same instance, not a copy, so calling it sorts this group in place.
-        var group = this;
-        group.Sort();
+        Sort();
 
-        return group;
+        return this;
     }
 }
