@@ -28,7 +28,7 @@ public class MatchView : MonoBehaviour, IHighlightable
     [SerializeField]
     private Image _guestTeamMask;
 
-    private readonly bool[] _highlighted = new bool[2];
+    private readonly bool[] _highlighted = new bool[ChampionshipParameters.TeamsInMatchCount];
 
     public void SetHomeTeamIcon(Sprite icon)
     {
